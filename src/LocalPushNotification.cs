@@ -1,0 +1,21 @@
+using UnityEngine;
+using System;
+
+public class CreateLocalnotifi : MonoBehaviour {
+
+    public void CreateNotifi()
+    {
+        LocalPushNotification.LocalNotificationiOSWithText("lol", DateTime.Now.AddSeconds(10));
+    }
+
+}
+
+public static class LocalPushNotification
+{
+
+    public static void LocalNotificationiOSWithText(string text, DateTime fireDate)
+    {
+        // Notification id 1 with a delay of 24 * 60 * 60 = 86400 seconds, one day.
+        LocalNotification.SendNotification(1, 24 * 60 * 60, "Black Star Runner", text, new Color32(255, 68, 68, 255), true, true, true, "app_icon", LocalNotification.NotificationExecuteMode.Inexact);
+    }
+}

@@ -1,0 +1,51 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Test screen with two immediate-mode buttons that capture the screen and share the saved image.
+/// </summary>
+public class Twitter : MonoBehaviour {
+
+    void OnGUI()
+    {
+        if(GUI.Button(new Rect(100,100,100,100), "Twitter"))
+        {
+            Debug.Log("Twitter");
+            // On device a bare filename is saved under persistentDataPath, which is why the check
+            // and read below use that folder.
+            Application.CaptureScreenshot("bsscreen.png");
+            if (File.Exists(Application.persistentDataPath + "/bsscreen.png"))
+            {
+                Debug.Log("Screenshot exist");
+
+                var image = new Texture2D(2, 2);
+                byte[] fileData = File.ReadAllBytes(Application.persistentDataPath + "/bsscreen.png");
+                image.LoadImage(fileData);
+                SPShareUtility.TwitterShare("Twitter", image);
+               
+            }
+            else
+                Debug.Log("Screen not found");
+   
+        }
+
+        if (GUI.Button(new Rect(0, 100, 100, 100), "Instagram"))
+        {
+            Debug.Log("Instagram");
+            Application.CaptureScreenshot("bsscreen.png");
+            if (File.Exists(Application.persistentDataPath + "/bsscreen.png"))
+            {
+                Debug.Log("Intagram screenshot exist");
+
+                var image = new Texture2D(2, 2);
+                byte[] fileData = File.ReadAllBytes(Application.persistentDataPath + "/bsscreen.png");
+                image.LoadImage(fileData);
+                SPInstagram.Instance.Share(image, "message");
+            }
+            else
+                Debug.Log("Instagram screen not found");
+        }
+    }
+
+}
