@@ -62,14 +62,14 @@ public class CameraFollowPlayer : MonoBehaviour
     private void OnGameStateChanged(GameState fromState, GameState toState)
     {
         // Перемещаем камеру в интерфейс.
-        if (fromState == GameState.CustomizationCharacterState || (fromState == GameState.ShoppingState && toState == GameState.MainMenuState)) {
+        if (fromState == GameState.CustomizationCharacterState || (fromState == GameState.ShoppingState && toState == GameState.LaunchState)) {
             // Returning from customization, or from the shop to the menu, moves the camera back to
             // the menu position recorded in Start.
             StartCoroutine(CameraPos(defaultPos));
         }
 
         // Перемещаем камеру для экрана кастомизации персонажа.
-        if (toState == GameState.CustomizationCharacterState && fromState == GameState.MainMenuState) {
+        if (toState == GameState.CustomizationCharacterState && fromState == GameState.LaunchState) {
             StartCoroutine(CameraPos(customizePos));
         }
     }

@@ -175,9 +175,9 @@ public class GameController : MonoBehaviour
 
 	/// <summary>
 	/// With modifiers, each active doubler multiplies the amount by 2, e.g. 5 coins with both
-	/// active gives 20. Purchases pass a negative count without modifiers.
+	/// active gives 20. Purchases and rewards go without modifiers, the default.
 	/// </summary>
-	public void UpdateCoins(int count, bool useModifers)
+	public void UpdateCoins(int count, bool useModifers = false)
 	{
 		if (useModifers) {
 			count *= (modifier?2:1)*(dailyModifer?2:1);

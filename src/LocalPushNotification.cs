@@ -15,7 +15,7 @@ public static class LocalPushNotification
 
     public static void LocalNotificationiOSWithText(string text, DateTime fireDate)
     {
-        // Notification id 1 with a delay of 24 * 60 * 60 = 86400 seconds, one day.
-        LocalNotification.SendNotification(1, 24 * 60 * 60, "Black Star Runner", text, new Color32(255, 68, 68, 255), true, true, true, "app_icon", LocalNotification.NotificationExecuteMode.Inexact);
+        // Notification id 1, fired at fireDate.
+        LocalNotification.SendNotification(1, (long)(fireDate - DateTime.Now).TotalSeconds, "Black Star Runner", text, new Color32(255, 68, 68, 255), true, true, true, "app_icon", LocalNotification.NotificationExecuteMode.Inexact);
     }
 }

@@ -124,7 +124,7 @@ public class NetworkTime : MonoBehaviour
     void FixedUpdate()
     {
         // Проверяем, в каком состоянии игра и можно ли получить бонус?
-        if (GameManager.instance.state == GameState.MainMenuState && activeDailyBonus) {
+        if (GameManager.instance.state == GameState.LaunchState && activeDailyBonus) {
             Debug.Log("Daily bonus");
 
             // Размещаем локальное оповещение через 24 часа.

@@ -116,10 +116,9 @@ public class PlayerRagdollController : MonoBehaviour
     {
         // Убираем из списка кости, у которых есть рендерер.
         List<Transform> transforms = playerBones;
-        for (int i = 0; i < playerBones.Count; i++) {
+        // Walks backwards, so a removal never skips the next bone.
+        for (int i = playerBones.Count - 1; i >= 0; i--) {
             if (playerBones[i].GetComponent<Renderer>() != null) {
-                // Removing while moving forward skips the element that slides into index i, so two
-                // bones with renderers in a row leave one behind.
                 transforms.RemoveAt(i);
             }
         }

@@ -69,12 +69,11 @@ public class SaveLoadData : MonoBehaviour {
 
 	#region Date
 	/// <summary>
-	/// Saved with ToString in the current culture, while the loader expects a day.month.year h:m:s
-	/// layout.
+	/// Saved in the day.month.year hour:minute:second layout that the loader reads.
 	/// </summary>
 	public static void SaveDailyBonusTime(DateTime time)
 	{
-		PlayerPrefs.SetString("DailyBonusTime", time.ToString());
+		PlayerPrefs.SetString("DailyBonusTime", time.ToString("dd.MM.yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	public static DateTime LoadDailyBonusTime()
@@ -98,7 +97,8 @@ public class SaveLoadData : MonoBehaviour {
 
 	public static void SaveDoubleDailyModiferTime(DateTime nextDoubleCoinsTime)
 	{
-		PlayerPrefs.SetString("NextDoubleDailyModiferTime", nextDoubleCoinsTime.ToString());
+		// Saved in the month/day/year hour:minute:second layout that the loader reads.
+		PlayerPrefs.SetString("NextDoubleDailyModiferTime", nextDoubleCoinsTime.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	public static DateTime LoadDoubleDailyModiferTime()
@@ -107,8 +107,7 @@ public class SaveLoadData : MonoBehaviour {
 		{
 			string date = PlayerPrefs.GetString("NextDoubleDailyModiferTime");
 
-			// Here the order is month/day/year, unlike the daily bonus parser; a culture with a
-			// different format or an AM/PM suffix shifts the indexes or throws.
+			// Here the order is month/day/year, unlike the daily bonus parser.
 			string[] words = date.Split('/', ' ', ':');
 			
 			DateTime currentDate = new DateTime(Int32.Parse(words[2]), Int32.Parse(words[0]), Int32.Parse(words[1]), Int32.Parse(words[3]), Int32.Parse(words[4]), Int32.Parse(words[5]));

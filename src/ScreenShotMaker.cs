@@ -38,11 +38,10 @@ public static class ScreenShotMaker
 		screenShot.ReadPixels(new Rect(0, height - width, width, height), 0, 0);
 		screenShot.Apply();
 
-		// Both fields get the same unmodified PNG here; nothing in this method applies the
-		// watermark.
+		// The original keeps the plain picture; the shared one gets the watermark frame.
 		originalLastScreenShotBytes = screenShot.EncodeToPNG();
 
-		lastScreenShotBytes = screenShot.EncodeToPNG();
+		lastScreenShotBytes = MergeTextures(screenShot, getWaterMark);
 
 
 		return lastScreenShotBytes;
@@ -67,18 +66,8 @@ public static class ScreenShotMaker
 	{
 		Texture2D texture = new Texture2D(background.width, background.height);
 
-		float scale = 1;
-
-		// Scale is a ratio below 1 whichever side is wider, so the watermark is shrunk even when
-		// it is narrower than the background; equal widths keep scale 1.
-		if(background.width < watermark.width)
-		{
-			scale = (float)background.width / (float)watermark.width;
-		}
-		if(background.width > watermark.width)
-		{
-			scale = (float)watermark.width / (float)background.width;
-		}
+		// The watermark is fitted to the picture's width, shrunk or grown.
+		float scale = (float)background.width / (float)watermark.width;
 
 		watermark = ResizeTexture(watermark, true, scale);
 
@@ -95,11 +84,11 @@ public static class ScreenShotMaker
 				Color mark_color = new Color(0,0,0,0);
 			
 				// The watermark is anchored to the top-right corner, since Unity texture
-				// coordinates start at the bottom-left; this range assumes the resized mark fits
-				// inside the background.
+				// coordinates start at the bottom-left, and is read at its own coordinates.
 				if(x >= width_correct && y >= height_correct)
 				{
-					mark_color = watermark.GetPixel(x, y) * watermark.GetPixel(x, y).a;
+					Color mark = watermark.GetPixel(x - width_correct, y - height_correct);
+					mark_color = mark * mark.a;
 				}
 				// Premultiplied-alpha "over" blend: background weight is 1 minus the mark's alpha.
 				Color background_color = background.GetPixel(x, y) * (1 - mark_color.a);

@@ -64,8 +64,7 @@ public class TouchPlayerControl : MonoBehaviour
                         _anim.SetBool("JumpRight", true);
                     }
 
-                    // The jump runs only if the "Jump" animator bool is already true.
-                    if (direction == Vector2.up && _anim.GetBool("Jump") == true) {
+                    if (direction == Vector2.up) {
 
                         gameObject.GetComponent<Rigidbody>().AddForce(Vector3.up * 2000);
                         _anim.SetBool("Jump", true);
@@ -74,6 +73,8 @@ public class TouchPlayerControl : MonoBehaviour
                     if (direction == (Vector2)(-Vector2.up)) {
                         _anim.SetBool("Down", true);
                     }
+                    // A swipe acts once; a later plain tap has no direction.
+                    direction = Vector2.zero;
                     break;
             }
 
@@ -114,8 +115,7 @@ public class TouchPlayerControl : MonoBehaviour
                 // Во время проверки в Update()
             }
         }
-        // Reached only when no lane change happened, because every successful move returns before
-        // this line; after a move the old direction stays set.
+        // Reached only when no lane change happened; Update clears the direction after every swipe.
         direction = Vector2.zero;
     }
 }

@@ -1,0 +1,8 @@
+/// <summary>
+/// What a case gave, and how much of it.
+/// </summary>
+public class Prizes
+{
+    public PrizesID id;
+    public int amount;
+}

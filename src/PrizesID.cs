@@ -1,0 +1,9 @@
+public enum PrizesID
+{
+    JACKPOT,
+    HP,
+    SHIELD,
+    STARS,
+    STARS_BASIC,
+    MODIFER
+}
