@@ -75,8 +75,6 @@ public static class Scenes
     {
         var root = Make("Canvas");
         var canvas = Add<Canvas>(root);
-        var shopPopup = NeedMoreStars("ShopNeedMoreStarsPopup", root);
-        var customizePopup = NeedMoreStars("CustomizeNeedMoreStarsPopup", root);
 
         // the menu
         var menu = Make("MenuUI", root, false);
@@ -135,8 +133,8 @@ public static class Scenes
             ("suitecase", suitecase));
         Set(controller, "caseViewController", caseView);
 
-        var shop = Shop(root, caseView, shopPopup);
-        var customize = Customize(root, customizePopup, out var clothGroups);
+        var shop = Shop(root, caseView);
+        var customize = Customize(root, out var clothGroups);
 
         var gameOver = Make("GameOverPopup", root);
         var gameOverPopup = Add<GameOverPopupController>(gameOver, ("description", Label("GameOverCoins", gameOver)),
@@ -200,9 +198,10 @@ public static class Scenes
             ("itemsImages", new[] { Sprite("heap"), Sprite("armful"), Sprite("bag") }), ("itemImage", Picture(name + "Image", popup)));
     }
 
-    static GameObject Shop(GameObject root, CaseViewController caseView, NeedMoreStarsPopupInCustomizationController popup)
+    static GameObject Shop(GameObject root, CaseViewController caseView)
     {
         var shop = Make("ShopUI", root, false);
+        var popup = NeedMoreStars("ShopNeedMoreStarsPopup", shop);
         Add<ShopMoneyBarController>(Make("MoneyBar", shop), ("moneyCountText", Label("ShopCoins", shop)), ("keyCounText", Label("ShopKeys", shop)));
 
         var tabs = Make("ShopTabs", shop);
@@ -237,9 +236,10 @@ public static class Scenes
 
     static readonly string[] categoryNames = { "jacket", "hat", "pants", "shoes" };
 
-    static GameObject Customize(GameObject root, NeedMoreStarsPopupInCustomizationController popup, out List<GameObject> groups)
+    static GameObject Customize(GameObject root, out List<GameObject> groups)
     {
         var customize = Make("CustomizeUI", root, false);
+        var popup = NeedMoreStars("CustomizeNeedMoreStarsPopup", customize);
         groups = new List<GameObject>();
         for (int c = 0; c < 4; c++)
         {

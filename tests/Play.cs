@@ -30,6 +30,12 @@ public static class Play
         Do("wait 0.1");
     }
 
+    /// <summary>The player leaves the game: every object is destroyed, so its last saves are done.</summary>
+    public static void Quit()
+    {
+        Host.Reset(Data);
+    }
+
     public static void Do(params string[] lines)
     {
         foreach (var line in lines) Commands.Run(line);
