@@ -150,8 +150,10 @@ public static class ScreenShotMaker
 			if(useNearestFilter)
 			{
 				//*** Nearest neighbour (testing)
-				vCenter.x = Mathf.Round(vCenter.x);
-				vCenter.y = Mathf.Round(vCenter.y);
+				// The source pixel that holds the point; rounding could reach one past the last
+				// pixel when the texture is enlarged.
+				vCenter.x = Mathf.Floor(vCenter.x);
+				vCenter.y = Mathf.Floor(vCenter.y);
 
 
 				//*** Calculate source index
