@@ -144,7 +144,10 @@ public class RunTests
         Assert.False(GameManager.instance.GameOver);
         Assert.True(Play.Controller.constantShield);
         Assert.Equal(2, PlayerPrefs.GetInt("key"));
-        Play.Do("wait 0.1");
+        var body = Runner.GetComponentInChildren<SkinnedMeshRenderer>();
+        bool blinked = false;
+        for (int i = 0; i < 30; i++) { Host.Step(); blinked |= !body.enabled; }
+        Assert.True(blinked);
         Assert.False(Runner.GetComponent<PlayerRagdollController>().isRagdoll);
     }
 
