@@ -42,14 +42,13 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
         public int tapCount;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, A = 97 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -64,14 +63,12 @@ namespace UnityEngine
         public static int touchCount { get { return current.touches.Count; } }
         public static Touch GetTouch(int index) { return current.touches[index]; }
         public static bool GetKeyDown(KeyCode key) { return current.keysDown.Contains(key); }
-        public static bool anyKeyDown { get { return current.keysDown.Count > 0 || GetMouseButtonDown(0); } }
         /// <summary>A touch counts as mouse button 0, as Unity simulates by default.</summary>
         public static bool GetMouseButtonDown(int button) { return button == 0 && current.touches.Any(t => t.phase == TouchPhase.Began); }
         public static bool GetMouseButton(int button)
         {
             return button == 0 && current.touches.Any(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
         }
-        public static Vector3 mousePosition { get { return current.touches.Count > 0 ? (Vector3)current.touches[0].position : Vector3.zero; } }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, Android = 11 }

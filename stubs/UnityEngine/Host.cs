@@ -52,6 +52,7 @@ namespace UnityEngine
             Random.InitState(seed);
         }
 
+
         public static void SetScreenSize(int width, int height) { Screen.width = width; Screen.height = height; }
 
         /// <summary>Objects made inside the action are assets (prefabs): no messages, not found in the scene.</summary>
