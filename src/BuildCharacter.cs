@@ -14,9 +14,12 @@ public static class BuildCharacter
         GameObject character = Object.Instantiate(prefab);
         character.layer = layer;
 
+        // The cloth folders are loaded once for the four categories.
+        var cloth = male ? LoadGameResources.LoadCloth() : LoadGameResources.LoadFemaleCloth();
+
         for (int category = 0; category < config.Length; category++)
         {
-            PutOn(character, (CategoryClothing)category, config[category], male);
+            PutOn(character, cloth[(CategoryClothing)category], config[category]);
         }
 
         return character;
@@ -32,8 +35,14 @@ public static class BuildCharacter
     /// </summary>
     public static void PutOn(GameObject character, CategoryClothing category, int id, bool male)
     {
-        GameObject[] items = GetItems(category, male);
+        PutOn(character, GetItems(category, male), id);
+    }
 
+    /// <summary>
+    /// items are the cloth prefabs of one category.
+    /// </summary>
+    private static void PutOn(GameObject character, GameObject[] items, int id)
+    {
         foreach (Transform child in character.transform)
         {
             foreach (GameObject item in items)
