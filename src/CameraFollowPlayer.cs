@@ -61,15 +61,23 @@ public class CameraFollowPlayer : MonoBehaviour
 
     private void OnGameStateChanged(GameState fromState, GameState toState)
     {
+        // Back in the menu the run is over, so the camera stops following the runner and the moves
+        // below can reach their targets.
+        if (toState == GameState.LaunchState) {
+            player = null;
+        }
+
         // Перемещаем камеру в интерфейс.
         if (fromState == GameState.CustomizationCharacterState || (fromState == GameState.ShoppingState && toState == GameState.LaunchState)) {
             // Returning from customization, or from the shop to the menu, moves the camera back to
-            // the menu position recorded in Start.
+            // the menu position recorded in Start. A move still under way is stopped first.
+            StopAllCoroutines();
             StartCoroutine(CameraPos(defaultPos));
         }
 
         // Перемещаем камеру для экрана кастомизации персонажа.
         if (toState == GameState.CustomizationCharacterState && fromState == GameState.LaunchState) {
+            StopAllCoroutines();
             StartCoroutine(CameraPos(customizePos));
         }
     }
@@ -118,8 +126,8 @@ public class CameraFollowPlayer : MonoBehaviour
         // Следующий участок кода позволяет перемещаться за объектом.
         var targetPos = transform.position;
 
-        // Following the player overrides every position set by CameraPos or SetScreenshotMode on
-        // the same frame.
+        // While a run is followed, this overrides every position set by CameraPos or
+        // SetScreenshotMode on the same frame.
         if (player) {
             // Ограничить относительное движение по X 70%
             targetPos = new Vector3(player.transform.position.x * 0.7f, player.transform.position.y + yPositionInGame,

@@ -145,6 +145,8 @@ public class ServiceTests
         Assert.True(sky.mainTextureOffset.x > 0f);
         Vector3 runner = camera.player.transform.position;
         Assert.Equal(new Vector3(runner.x * 0.7f, runner.y + 3.2f, runner.z - 10f), camera.transform.position);
+        Play.Do("click Canvas OnPauseButtonPressed", "back", "click Canvas OnSelectCharButtonPressed 0", "click Canvas OnCustomButtonPressed", "wait 0.5");
+        Assert.Equal(camera.customizePos, camera.transform.position);
 
         var mobile = new GameObject("MobileRunner");
         mobile.AddComponent<Animator>();
