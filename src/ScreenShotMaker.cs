@@ -35,14 +35,14 @@ public static class ScreenShotMaker
 		// The texture is square, width by width, so only the top width-sized band of the screen is
 		// captured; e.g. 720x1280 reads rows 560..1280.
 		Texture2D screenShot = new Texture2D(width, width);
-		screenShot.ReadPixels(new Rect(0, height - width, width, height), 0, 0);
+		screenShot.ReadPixels(new Rect(0, height - width, width, width), 0, 0);
 		screenShot.Apply();
 
 		// The original keeps the plain picture; the shared one gets the watermark frame.
 		originalLastScreenShotBytes = screenShot.EncodeToPNG();
 
 		lastScreenShotBytes = MergeTextures(screenShot, getWaterMark);
-
+		Object.Destroy(screenShot);
 
 		return lastScreenShotBytes;
 	}
@@ -102,7 +102,11 @@ public static class ScreenShotMaker
 
 		texture.Apply();
 
-		return texture.EncodeToPNG();
+		// The merged picture and the resized mark are needed only for these bytes.
+		byte[] merged = texture.EncodeToPNG();
+		Object.Destroy(texture);
+		Object.Destroy(watermark);
+		return merged;
 	}
 
 	/// <summary>

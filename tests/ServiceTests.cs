@@ -71,6 +71,7 @@ public class ServiceTests
         Assert.Equal(1f, shared.GetPixel(0, 0).r);
         Assert.Equal(1f, shared.GetPixel(719, 719).r);
         Assert.Equal(0f, shared.GetPixel(360, 360).r);
+        Assert.Equal(1f, shared.GetPixel(360, 360).a);
 
         Play.Do("click SharePopup OnTwiiterButtonPressed", "click SharePopup OnFBButtonPressed", "click SharePopup OnInstagramButtonPressed");
         Assert.Contains("@NovaOfficial", Posts("Twitter").Single());

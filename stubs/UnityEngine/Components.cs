@@ -134,9 +134,16 @@ namespace UnityEngine
         }
         public void Apply() { }
 
-        /// <summary>The screen is blank: reads opaque black pixels.</summary>
+        /// <summary>The screen is blank: reads opaque black pixels. As in Unity, a region past the
+        /// screen or the texture is an error and nothing is read.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
+            if (source.x < 0 || source.y < 0 || source.x + source.width > Screen.width || source.y + source.height > Screen.height
+                || destX + source.width > width || destY + source.height > height)
+            {
+                Debug.LogError("Trying to read pixel out of bounds");
+                return;
+            }
             for (int y = destY; y < height; y++)
                 for (int x = destX; x < width; x++) SetPixel(x, y, new Color(0, 0, 0, 1));
         }
