@@ -92,9 +92,9 @@ public class ServiceTests
         GameController.OnPurchaseFailed.AddListener(() => failed++);
         Play.Do("gui 20 20");
         Assert.Equal(1, failed);
-        Play.Do("gui 150 150");
+        Play.Do("gui 150 150", "wait 0.1");
         Assert.Equal("Twitter", Posts("Twitter").Single());
-        Play.Do("gui 5 190");
+        Play.Do("gui 5 190", "wait 0.1");
         Assert.Equal("message", Posts("Instagram").Single());
         Assert.Contains("Label: current mission  " + Play.Controller.currentMission.ToString(), Host.GuiDrawn);
 

@@ -83,12 +83,17 @@ namespace UnityEngine
         public static void Quit() { Host.Quit(); }
         public static AsyncOperation LoadLevelAsync(string name) { return Host.LoadAsync(name); }
 
-        /// <summary>The screen is blank: writes a blank PNG of the screen size under persistentDataPath.</summary>
+        /// <summary>The screen is blank: writes a blank PNG of the screen size under persistentDataPath.
+        /// It returns at once and the file is written at the end of the frame, as on Android, where it
+        /// comes later.</summary>
         public static void CaptureScreenshot(string filename)
         {
-            var shot = new Texture2D(Screen.width, Screen.height);
-            shot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-            File.WriteAllBytes(Path.Combine(persistentDataPath, filename), shot.EncodeToPNG());
+            Host.AtEndOfFrame(() =>
+            {
+                var shot = new Texture2D(Screen.width, Screen.height);
+                shot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+                File.WriteAllBytes(Path.Combine(persistentDataPath, filename), shot.EncodeToPNG());
+            });
         }
     }
 

@@ -15,6 +15,7 @@ namespace UnityEngine
         static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static readonly List<(Object obj, float time)> pendingDestroys = new List<(Object, float)>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<Action> endOfFrame = new List<Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static readonly List<(string path, Object asset)> assets = new List<(string, Object)>();
         static int suspended;
@@ -39,7 +40,7 @@ namespace UnityEngine
         public static void Reset(string persistentDataPath, int seed = 0)
         {
             foreach (var g in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
-            objects.Clear(); scenes.Clear(); pendingDestroys.Clear(); coroutines.Clear(); assets.Clear();
+            objects.Clear(); scenes.Clear(); pendingDestroys.Clear(); coroutines.Clear(); endOfFrame.Clear(); assets.Clear();
             Errors.Clear(); OpenedUrls.Clear(); GuiDrawn.Clear(); ReportedScores.Clear();
             suspended = 0; definingAssets = false; initialized = false; fixedAccumulator = 0; pendingLoad = null;
             QuitWasRequested = false; LoadedScene = null;
@@ -139,6 +140,7 @@ namespace UnityEngine
             GuiDrawn.Clear();
             GuiDrawn.AddRange(GUI.drawn);
             RunCoroutines(true);
+            foreach (var action in endOfFrame.ToList()) { endOfFrame.Remove(action); Invoke(action); }
             foreach (var d in pendingDestroys.Where(d => d.time <= Time.time).ToList())
             {
                 pendingDestroys.Remove(d);
@@ -171,6 +173,7 @@ namespace UnityEngine
             }
         }
 
+        internal static void AtEndOfFrame(Action action) { endOfFrame.Add(action); }
         internal static void OpenUrl(string url) { OpenedUrls.Add(url); UrlOpened?.Invoke(url); }
         internal static void Quit() { QuitWasRequested = true; QuitRequested?.Invoke(); }
 
