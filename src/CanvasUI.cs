@@ -410,7 +410,8 @@ public class CanvasUI : UIBase {
     }
 
     /// <summary>
-    /// With no character selected, nothing is built and only the flags are reset.
+    /// With no character selected, nothing is built: the Go button comes back and the flags are
+    /// reset.
     /// </summary>
     private IEnumerator StartGame()
     {
@@ -462,6 +463,11 @@ public class CanvasUI : UIBase {
             Selector.instance.ClearNameSelected();
             
             GameController.instance.Go();
+        }
+        else
+        {
+            loadingBar.gameObject.SetActive(false);
+            goButtonText.gameObject.SetActive(true);
         }
 
         startGameProcess = false;

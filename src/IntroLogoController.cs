@@ -51,17 +51,18 @@ public class IntroLogoController : MonoBehaviour
     }
 
     /// <summary>
-    /// A tap skips the current logo by pushing the timer past the show time.
+    /// A tap skips the current logo by pushing the timer past the show time. Read each frame, as
+    /// the tap is.
     /// </summary>
-    private void FixedUpdate()
+    private void Update()
     {
         if (Input.GetMouseButtonDown(0))
         {
-            timer = imageShowTime + Time.fixedDeltaTime;
+            timer = imageShowTime + Time.deltaTime;
         }
         else
         {
-            timer += Time.fixedDeltaTime;
+            timer += Time.deltaTime;
         }
 
         if (timer > imageShowTime)

@@ -89,7 +89,7 @@ public class NetworkTime : MonoBehaviour
 
             // Получаем итоговую разность.
             // Разность является TimeSpan, состоящий из четырех данных: дни - часы - минуты - секунды.
-            TimeSpan timespan = timeNow - lastTimeDaily;
+            timespan = timeNow - lastTimeDaily;
 
             // Прошли сутки или больше.
             if(timespan.Days >= 1) {

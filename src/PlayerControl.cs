@@ -301,8 +301,7 @@ public class PlayerControl : MonoBehaviour
 
                     // С помощью подсчета времени определяется количество нажатий при жесте.
                     if (touchDuration < 0.2f) {
-                        // Only touches shorter than 0.2 s count as taps. The duration starts again
-                        // from zero every frame, so it is never more than one frame's deltaTime.
+                        // Only touches shorter than 0.2 s count as taps.
                         StartCoroutine("singleOrDouble");
                     }
 
@@ -310,8 +309,10 @@ public class PlayerControl : MonoBehaviour
             }
 
         }
-        // Cleared every frame, even while a touch is held.
-        touchDuration = 0f;
+        // Cleared once no finger is down, so a held touch keeps counting.
+        else {
+            touchDuration = 0f;
+        }
 
         #endregion
 

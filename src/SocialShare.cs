@@ -38,6 +38,7 @@ public class SocialShare : MonoBehaviour
 
     public static void PostScreenWithInstagram()
     {
+        SPInstagram.OnPostingCompleteAction -= OnPostingComplitleAction;
         SPInstagram.OnPostingCompleteAction += OnPostingComplitleAction;
         var image = GetScreenShot2();
         if (image != null)

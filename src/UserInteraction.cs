@@ -183,6 +183,7 @@ public class UserInteraction : MonoBehaviour
                 // if off then return;
                 if ( !GameManager.instance.isSoundsEnabled )
                     return;
+                getAudioSource.pitch = 1f;
                 // Play Case Collector Sound
                 getAudioSource.PlayOneShot( getKeyCollectClip , 1f );
 
