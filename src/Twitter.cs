@@ -30,8 +30,8 @@ public class Twitter : MonoBehaviour {
     IEnumerator CaptureNewScreenshot()
     {
         File.Delete(Application.persistentDataPath + "/bsscreen.png");
-        // On device a bare filename is saved under persistentDataPath, which is why the check
-        // and read below use that folder.
+        // On device a bare filename is saved under persistentDataPath, which is why the checks
+        // and reads of it use that folder.
         Application.CaptureScreenshot("bsscreen.png");
         while (!File.Exists(Application.persistentDataPath + "/bsscreen.png"))
             yield return null;
