@@ -190,7 +190,6 @@ public class GameManager : MonoBehaviour {
     void SetAsyncLoading()
     {
         Debug.Log("Async loading started");
-        asyncLoading = new AsyncOperation();
         asyncLoading = Application.LoadLevelAsync("Main");
         asyncLoading.allowSceneActivation = false;
     }

@@ -34,8 +34,6 @@ public class LoadGameResources : MonoBehaviour {
 	/// </summary>
 	public static GameObject LoadCharacter(string characterName)
 	{
-		GameObject character = Resources.Load<GameObject>("Character/" + characterName);
-
-		return character;
+		return Resources.Load<GameObject>("Character/" + characterName);
 	}
 }

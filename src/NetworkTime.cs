@@ -69,9 +69,7 @@ public class NetworkTime : MonoBehaviour
     {
         // The epoch has unspecified Kind, so the result carries no time zone; it is only compared
         // with values produced the same way.
-        DateTime convertedTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        convertedTime = convertedTime.AddSeconds(timestamp);
-        return convertedTime;
+        return new DateTime(1970, 1, 1, 0, 0, 0, 0).AddSeconds(timestamp);
     }
 
     private void RequestHandler(bool success)

@@ -44,7 +44,7 @@ public class PlayerRagdollController : MonoBehaviour
     {
         // Spawned at the player's pose. The bone lists below are matched by index, so the prefab
         // hierarchy must mirror the player's after renderers are filtered out.
-        currentRagdolObject = Instantiate(getRagdollPrefab, transform.position, transform.rotation) as GameObject;
+        currentRagdolObject = Instantiate(getRagdollPrefab, transform.position, transform.rotation);
         currentRagdollBones.Clear();
 
         // Полуцаем кости призрака главного игрока.
@@ -115,13 +115,12 @@ public class PlayerRagdollController : MonoBehaviour
     List<Transform> Check4Renderers()
     {
         // Убираем из списка кости, у которых есть рендерер.
-        List<Transform> transforms = playerBones;
         // Walks backwards, so a removal never skips the next bone.
         for (int i = playerBones.Count - 1; i >= 0; i--) {
             if (playerBones[i].GetComponent<Renderer>() != null) {
-                transforms.RemoveAt(i);
+                playerBones.RemoveAt(i);
             }
         }
-        return transforms;
+        return playerBones;
     }
 }

@@ -86,9 +86,7 @@ public class SaveLoadData : MonoBehaviour {
 			// "25.12.2020 14:05:09".
 			string[] words = date.Split('.', ' ', ':');
 
-			DateTime currentDate = new DateTime(Int32.Parse(words[2]), Int32.Parse(words[1]), Int32.Parse(words[0]), Int32.Parse(words[3]), Int32.Parse(words[4]), Int32.Parse(words[5]));
-			
-			return currentDate;
+			return new DateTime(Int32.Parse(words[2]), Int32.Parse(words[1]), Int32.Parse(words[0]), Int32.Parse(words[3]), Int32.Parse(words[4]), Int32.Parse(words[5]));
 		}
 		
 		// With no saved value "now" is returned, so the caller treats the bonus as already due.
@@ -110,9 +108,7 @@ public class SaveLoadData : MonoBehaviour {
 			// Here the order is month/day/year, unlike the daily bonus parser.
 			string[] words = date.Split('/', ' ', ':');
 			
-			DateTime currentDate = new DateTime(Int32.Parse(words[2]), Int32.Parse(words[0]), Int32.Parse(words[1]), Int32.Parse(words[3]), Int32.Parse(words[4]), Int32.Parse(words[5]));
-			
-			return currentDate;
+			return new DateTime(Int32.Parse(words[2]), Int32.Parse(words[0]), Int32.Parse(words[1]), Int32.Parse(words[3]), Int32.Parse(words[4]), Int32.Parse(words[5]));
 		}
 		
 		return DateTime.Now;
@@ -153,13 +149,10 @@ public class SaveLoadData : MonoBehaviour {
 		// category.
 		if(data.Length == 0)
 		{
-			int[] data2 = new int[4];
-			return data2;
+			return new int[4];
 		}
 
-		int[] array = DeserializationConfig(data);
-
-		return array;
+		return DeserializationConfig(data);
 	}
 	
 	private static string SerializationConfig(int[] data)
@@ -180,10 +173,7 @@ public class SaveLoadData : MonoBehaviour {
 	{
 		var list = new System.Collections.Generic.List<int>();
 		
-		char[] spearator = { '|' };
-		String[] strlist = data.Split(spearator);
-		
-		foreach(string s in strlist)
+		foreach(string s in data.Split('|'))
 		{
 			if(s == string.Empty)
 				continue;
@@ -204,9 +194,7 @@ public class SaveLoadData : MonoBehaviour {
 		data[1] = mission.GetNumericIndicator();
 		// Progress is rounded to a whole number, so fractional progress is lost between sessions.
 		data[2] = Mathf.RoundToInt(mission.GetProgress());
-		string data2 = SerializationConfig(data);
-
-		PlayerPrefs.SetString("mission", data2);
+		PlayerPrefs.SetString("mission", SerializationConfig(data));
 	}
 
 	public static Mission LoadMission()
@@ -219,14 +207,12 @@ public class SaveLoadData : MonoBehaviour {
 			// Types other than 0 and 1 fall through to a newly generated mission.
 			if(data2[0] == 0)
 			{
-				Mission mission = new Mission(MissionType.Collect, data2[1], data2[2]);
-				return mission;
+				return new Mission(MissionType.Collect, data2[1], data2[2]);
 			}
 
 			if(data2[0] == 1)
 			{
-				Mission mission = new Mission(MissionType.Run, data2[1], data2[2]);
-				return mission;
+				return new Mission(MissionType.Run, data2[1], data2[2]);
 			}
 		}
 
@@ -236,7 +222,7 @@ public class SaveLoadData : MonoBehaviour {
 	public static void SaveKeyCount(int count)
 	{
 
-		Debug.Log(("save key cnt " + count));
+		Debug.Log("save key cnt " + count);
 		PlayerPrefs.SetInt("key", count);
 	}
 
@@ -244,9 +230,7 @@ public class SaveLoadData : MonoBehaviour {
 	{
 		if(PlayerPrefs.HasKey("key"))
 		{
-			var count = PlayerPrefs.GetInt("key");
-
-			return count;
+			return PlayerPrefs.GetInt("key");
 		}
 		// A new player starts with 3 keys.
 		return 3;
@@ -261,9 +245,7 @@ public class SaveLoadData : MonoBehaviour {
 	{
 		if(PlayerPrefs.HasKey("shield"))
 		{
-			var count = PlayerPrefs.GetInt("shield");
-			
-			return count;
+			return PlayerPrefs.GetInt("shield");
 		}
 		return 0;
 	}
@@ -277,9 +259,7 @@ public class SaveLoadData : MonoBehaviour {
 	{
 		if(PlayerPrefs.HasKey("coins"))
 		{
-			var count = PlayerPrefs.GetInt("coins");
-			
-			return count;
+			return PlayerPrefs.GetInt("coins");
 		}
 		return 0;
 	}
@@ -310,9 +290,7 @@ public class SaveLoadData : MonoBehaviour {
 	{
 		if(PlayerPrefs.HasKey("case"))
 		{
-			var count = PlayerPrefs.GetInt("case");
-			
-			return count;
+			return PlayerPrefs.GetInt("case");
 		}
 		return 0;
 	}

@@ -93,8 +93,7 @@ public class SaveMePopupController : MonoBehaviour {
       gameObject.SetActive(false);
     } else {
       pause = true;
-      InAppPurchase iap = FindObjectOfType<InAppPurchase>();
-      iap.Purchase20hp();
+      FindObjectOfType<InAppPurchase>().Purchase20hp();
     }
   }
 

@@ -67,7 +67,7 @@ public static class ScreenShotMaker
 		Texture2D texture = new Texture2D(background.width, background.height);
 
 		// The watermark is fitted to the picture's width, shrunk or grown.
-		float scale = (float)background.width / (float)watermark.width;
+		float scale = (float)background.width / watermark.width;
 
 		watermark = ResizeTexture(watermark, true, scale);
 
@@ -123,8 +123,8 @@ public static class ScreenShotMaker
 		Vector2 vSourceSize = new Vector2(pSource.width, pSource.height);
 
 		//*** Calculate New Size
-		float xWidth = Mathf.RoundToInt((float)pSource.width * pScale);
-		float xHeight  = Mathf.RoundToInt((float)pSource.height * pScale);
+		float xWidth = Mathf.RoundToInt(pSource.width * pScale);
+		float xHeight  = Mathf.RoundToInt(pSource.height * pScale);
 
 		//*** Make New
 		Texture2D oNewTex = new Texture2D((int)xWidth, (int)xHeight, TextureFormat.RGBA32, false);
@@ -140,10 +140,10 @@ public static class ScreenShotMaker
 		for(i = 0; i < xLength; i++)
 		{
 			//*** Figure out x&y
-			float xX = (float)i % xWidth;
+			float xX = i % xWidth;
 			// Destination pixels are walked row by row, so i maps to column i % width and row i /
 			// width.
-			float xY = Mathf.Floor((float)i / xWidth);
+			float xY = Mathf.Floor(i / xWidth);
 
 			//*** Calculate Center
 			vCenter.x = (xX / xWidth) * vSourceSize.x;

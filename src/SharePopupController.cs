@@ -47,7 +47,6 @@ public class SharePopupController : MonoBehaviour {
 		// The gui overlay draws from each enable until SetPreview supplies an image.
 		if (previewSetted) {
 			int groundSize = Screen.width;
-			int groundHeight = Screen.height;
 			
 			GUI.DrawTexture (new Rect (0, 0, groundSize, groundSize), gui);
 		}

@@ -48,11 +48,10 @@ public class ShopTimerController : MonoBehaviour {
         GameController.instance.nextDoubleCoinsTime - DateTime.Now;
       // Fields are not zero-padded: 1 h 5 min 3 s shows as "1:5:3". Hours skip the days part of
       // the span.
-      string timeStr =
+      doubleCoinsButtonText.text =
         GameController.instance.doubleCoinsTimeSpan.Hours.ToString() + ":" +
         GameController.instance.doubleCoinsTimeSpan.Minutes.ToString() + ":" +
         GameController.instance.doubleCoinsTimeSpan.Seconds.ToString();
-      doubleCoinsButtonText.text = timeStr;
     } else {
       if (GameController.instance.dailyModifer) {
         GameController.instance.dailyModifer = false;
@@ -80,16 +79,14 @@ public class ShopTimerController : MonoBehaviour {
   /// </summary>
   DateTime AddDaysTo(DateTime lastRun, int days) {
     DateTime newer = lastRun.AddDays(days);
-    DateTime newest = new DateTime(newer.Year, newer.Month, newer.Day,
+    return new DateTime(newer.Year, newer.Month, newer.Day,
       newer.Hour, newer.Minute, newer.Second);
-    return newest;
   }
 
   DateTime AddHoursTo(DateTime lastRun, int hours) {
     DateTime newer = lastRun.AddHours(hours);
-    DateTime newest = new DateTime(newer.Year, newer.Month, newer.Day,
+    return new DateTime(newer.Year, newer.Month, newer.Day,
       newer.Hour, newer.Minute, newer.Second);
-    return newest;
   }
 
   public void GetDoubleCoinsButtonHandler() {

@@ -13,7 +13,7 @@ public class ShopWatchAd : MonoBehaviour {
   private int coinsToAdd = 500;
 
   private void OnEnable() {
-    this.coinCountText.text = "Get " + this.coinsToAdd.ToString() + " coins";
+    coinCountText.text = "Get " + coinsToAdd.ToString() + " coins";
   }
 
   public void WatchAdButtonHandler() {

@@ -80,9 +80,7 @@ public class SocialShare : MonoBehaviour
             // result must match a case exactly, including spaces and letter case.
             name = name.Remove(0, 2);
             name = name.Replace("(Clone)", String.Empty);
-          var content =  "Я играю за " + getFbName(name) + " в игру #EldaRelRunner   Кем играешь ты?";
-           
-            return content;
+            return "Я играю за " + getFbName(name) + " в игру #EldaRelRunner   Кем играешь ты?";
         }
 
      
@@ -117,7 +115,7 @@ public class SocialShare : MonoBehaviour
                 return arrNamesSend[2];
                
             case "Jay Fenwick":
-                return(arrNamesSend[3]);
+                return arrNamesSend[3];
                
             case "Rowan":
                 return arrNamesSend[4];
@@ -147,9 +145,7 @@ public class SocialShare : MonoBehaviour
             // the lookups fall through to the empty default.
             name = name.Remove(0, 2);
             name = name.Replace("(Clone)", String.Empty);
-          var  content =  "Я играю за " + getIName(name) + " в игру %23#EldaRelRunner   Кем играешь ты?";
-            
-            return content;
+            return "Я играю за " + getIName(name) + " в игру %23#EldaRelRunner   Кем играешь ты?";
         }
 
 
@@ -172,7 +168,7 @@ public class SocialShare : MonoBehaviour
             case "Ember":
                 return arrNamesISend[2];
             case "Jay Fenwick":
-                return (arrNamesISend[3]);
+                return arrNamesISend[3];
             case "Rowan":
                 return arrNamesISend[4];
             case "Tallow":
@@ -194,9 +190,7 @@ public class SocialShare : MonoBehaviour
             var name = Selector.instance.GetNameSelected();
             name = name.Remove(0, 2);
             name = name.Replace("(Clone)", String.Empty);
-           var content =  "Я играю за " + getTwitterName(name) + " в игру #EldaRelRunner   Кем играешь ты?";
-            
-            return content;
+            return "Я играю за " + getTwitterName(name) + " в игру #EldaRelRunner   Кем играешь ты?";
         }
 
 
@@ -223,7 +217,7 @@ public class SocialShare : MonoBehaviour
                 return arrNamesT[2];
            
             case "Jay Fenwick":
-                return (arrNamesT[3]);
+                return arrNamesT[3];
            
             case "Rowan":
                 return arrNamesT[4];

@@ -70,7 +70,7 @@ public class TouchPlayerControl : MonoBehaviour
                         _anim.SetBool("Jump", true);
                     }
 
-                    if (direction == (Vector2)(-Vector2.up)) {
+                    if (direction == -Vector2.up) {
                         _anim.SetBool("Down", true);
                     }
                     // A swipe acts once; a later plain tap has no direction.

@@ -22,7 +22,7 @@ public class TriggerAddnewPlatform : MonoBehaviour {
             {
                 if (useSingle && singlePlatform)
                 {
-                    GameObject new_tiledground = Instantiate(singlePlatform, new Vector3(0, 0, transform.position.z + offset), Quaternion.identity) as GameObject;
+                    Instantiate(singlePlatform, new Vector3(0, 0, transform.position.z + offset), Quaternion.identity);
                     onTriggerEnterCall = true;
                     return;
                 }
@@ -37,11 +37,11 @@ public class TriggerAddnewPlatform : MonoBehaviour {
                         int index = UnityEngine.Random.Range(0, _tiledGrounds.Length);
 
                         Debug.Log(index.ToString() + " index  from " + _tiledGrounds.Length.ToString());
-                        GameObject new_tiledground = Instantiate(_tiledGrounds[index], new Vector3(0, 0, transform.position.z + offset), Quaternion.identity) as GameObject;
+                        Instantiate(_tiledGrounds[index], new Vector3(0, 0, transform.position.z + offset), Quaternion.identity);
                     }
                     else
                     {
-                        GameObject new_tiledground = Instantiate(tutorialPlatform, new Vector3(0, 0, transform.position.z + offset), Quaternion.identity) as GameObject;
+                        Instantiate(tutorialPlatform, new Vector3(0, 0, transform.position.z + offset), Quaternion.identity);
                     }
                     onTriggerEnterCall = true;
 

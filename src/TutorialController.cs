@@ -14,7 +14,7 @@ public class TutorialController : MonoBehaviour
 	[ContextMenu("ToggleRenderersMenu")]
 	public void ToggleRenderersMenu()
 	{
-		ToggleRenderers(this.transform);
+		ToggleRenderers(transform);
 	}
 
 	private void ToggleRenderers(Transform root)

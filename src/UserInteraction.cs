@@ -134,7 +134,7 @@ public class UserInteraction : MonoBehaviour
                     coinPitch = 0.9f;
                 lastPickUpCoinTime = Time.time;
                 // Instantiate the star collector effect at the hips
-                GameObject StarEffects = Instantiate( PlayerParticleControl.GetEffect( "CoinPickupEffect" ) , hips.position , Quaternion.identity ) as GameObject;
+                GameObject StarEffects = Instantiate( PlayerParticleControl.GetEffect( "CoinPickupEffect" ) , hips.position , Quaternion.identity );
                 // Parent that effect with player
                 StarEffects.transform.SetParent( hips );
                 // The effect follows the hips while it plays and is removed after half a second.
