@@ -145,7 +145,7 @@ public static class Scenes
 
         var share = Make("SharePopup", root);
         var sharePopup = Add<SharePopupController>(share, ("gui", Resources.Load<Texture2D>("GUI/photo_frame_5")),
-            ("preview", Picture("SharePreview", share)), ("previe2", Add<RawImage>(Make("SharePreview2", share))),
+            ("preview", Picture("SharePreview", share)), ("rawPreview", Add<RawImage>(Make("SharePreview2", share))),
             ("vkWrapper", Add<ControllerNew>(Make("VK", share))));
         var rate = Make("RateNotification", root);
         var daily = Make("DailyBonusPopup", root, false);

@@ -345,15 +345,15 @@ public class PlayerControl : MonoBehaviour
         getSlideParticleSystem.Play();
 
         // Random для разных звуков при слайде.
-        float value = UnityEngine.Random.Range(0f, 100f);
+        float roll = UnityEngine.Random.Range(0f, 100f);
         // A roll of 50 or more plays Slide1 and animation Down1; a lower roll plays Slide2 and
         // Down0.
-        bool smallBool = value < 50;
+        bool lowRoll = roll < 50;
 
         getAudioSource.pitch = 1f;
-        getAudioSource.PlayOneShot(smallBool ? getSlide2Clip : getSlide1Clip, 0.35f);
+        getAudioSource.PlayOneShot(lowRoll ? getSlide2Clip : getSlide1Clip, 0.35f);
 
-        _anim.CrossFade("Down" + (smallBool ? "0" : "1"), 0.1f, 0, 0f);
+        _anim.CrossFade("Down" + (lowRoll ? "0" : "1"), 0.1f, 0, 0f);
         // Sets the 0.5 s wait that canSlide checks before the next slide.
         nextSlideEventTime = Time.time + 0.5f;
     }

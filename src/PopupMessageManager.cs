@@ -25,21 +25,21 @@ public sealed class PopupMessageManager {
       return;
     }
 
-    // The int overload excludes the upper bound, so r is a whole number from 1 to 99. A
+    // The int overload excludes the upper bound, so roll is a whole number from 1 to 99. A
     // probability of 30 passes about 30 times in 99.
-    float r = Random.Range(1, 100);
-    bool r1 = r <= probability &&
+    float roll = Random.Range(1, 100);
+    bool showPrompt = roll <= probability &&
               Time.realtimeSinceStartup > minTimeFromStartup &&
               Time.realtimeSinceStartup - lastRatePopupMessageTime >
               minTimeBetweenMessages;
 
-    if (r1) {
+    if (showPrompt) {
       // Recorded only when the prompt fires, so declined rolls don't restart the interval.
       lastRatePopupMessageTime = Time.realtimeSinceStartup;
       OnRatePopupMessageEvent.Invoke();
     }
 
-    Debug.Log(r + "  " + r1);
+    Debug.Log(roll + "  " + showPrompt);
   }
 
   public static void DisableRatePopupNotification() {

@@ -157,16 +157,16 @@ public class SaveLoadData : MonoBehaviour {
 	
 	private static string SerializationConfig(int[] data)
 	{
-		string data2 = string.Empty;
+		string serialized = string.Empty;
 
 		foreach(int i in data)
 		{
 			// Every value gets a trailing '|', e.g. {1,0,2} becomes "1|0|2|"; the empty last piece
 			// is skipped on load.
-			data2 += i.ToString() + "|";
+			serialized += i.ToString() + "|";
 		}
 
-		return data2;
+		return serialized;
 	}
 
 	private static int[] DeserializationConfig(string data)
@@ -202,17 +202,17 @@ public class SaveLoadData : MonoBehaviour {
 		if(PlayerPrefs.HasKey("mission"))
 		{
 			string data = PlayerPrefs.GetString("mission");
-			int[] data2 = DeserializationConfig(data);
+			int[] values = DeserializationConfig(data);
 
 			// Types other than 0 and 1 fall through to a newly generated mission.
-			if(data2[0] == 0)
+			if(values[0] == 0)
 			{
-				return new Mission(MissionType.Collect, data2[1], data2[2]);
+				return new Mission(MissionType.Collect, values[1], values[2]);
 			}
 
-			if(data2[0] == 1)
+			if(values[0] == 1)
 			{
-				return new Mission(MissionType.Run, data2[1], data2[2]);
+				return new Mission(MissionType.Run, values[1], values[2]);
 			}
 		}
 

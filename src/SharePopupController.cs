@@ -1,11 +1,13 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 public class SharePopupController : MonoBehaviour {
 
 	public Texture gui;
 	public Image preview;
-	public RawImage previe2;
+	[FormerlySerializedAs("previe2")]
+	public RawImage rawPreview;
 	public ControllerNew vkWrapper;
 
 	bool previewSetted;
@@ -39,16 +41,16 @@ public class SharePopupController : MonoBehaviour {
 		Texture2D texture2D = new Texture2D(1, 1);
 		texture2D.LoadImage (imageData);
 		texture2D.Apply ();
-		previe2.texture = texture2D;
+		rawPreview.texture = texture2D;
 		previewSetted = false;
 	}
 	
 	void OnGUI () {
 		// The gui overlay draws from each enable until SetPreview supplies an image.
 		if (previewSetted) {
-			int groundSize = Screen.width;
+			int squareSize = Screen.width;
 			
-			GUI.DrawTexture (new Rect (0, 0, groundSize, groundSize), gui);
+			GUI.DrawTexture (new Rect (0, 0, squareSize, squareSize), gui);
 		}
 	}
 }

@@ -14,7 +14,7 @@ public class SocialShare : MonoBehaviour
     /// Returns null when there are no screenshot bytes. The post methods then skip sharing without
     /// any other notice.
     /// </summary>
-    static Texture2D GetScreenShot2()
+    static Texture2D GetScreenShot()
     {
         if (ScreenShotMaker.getLastScreenShotBytes != null && 
             ScreenShotMaker.getLastScreenShotBytes.Length > 0)
@@ -31,7 +31,7 @@ public class SocialShare : MonoBehaviour
 
     public static void PostScreenWithTwitter()
     {
-        var image = GetScreenShot2();
+        var image = GetScreenShot();
         if (image != null)
             SPShareUtility.TwitterShare(getTweetMsg, image);
     }
@@ -40,7 +40,7 @@ public class SocialShare : MonoBehaviour
     {
         SPInstagram.OnPostingCompleteAction -= OnPostingComplitleAction;
         SPInstagram.OnPostingCompleteAction += OnPostingComplitleAction;
-        var image = GetScreenShot2();
+        var image = GetScreenShot();
         if (image != null)
         {
             SPInstagram.Instance.Share(image, getIMsg);
@@ -49,7 +49,7 @@ public class SocialShare : MonoBehaviour
 
     public static void PostWithFacebook()
     {
-        var image = GetScreenShot2();
+        var image = GetScreenShot();
         if (image != null)
         {
             SPShareUtility.FacebookShare(getFBMsg, image);

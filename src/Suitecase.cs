@@ -47,12 +47,12 @@ public class Suitecase : MonoBehaviour
 	// Генерируем приз
 	private PrizesID GeneratePrizesID()
 	{
-		int randomSample1 = UnityEngine.Random.Range(0, 100);
-		float randomSample2 = UnityEngine.Random.Range(0f, 100f);
+		int prizeSample = UnityEngine.Random.Range(0, 100);
+		float jackpotSample = UnityEngine.Random.Range(0f, 100f);
 
 		// The jackpot band is prob_jackpot + 1 values wide, so with 10 it covers samples 0..10,
 		// i.e. 11 of 100.
-		if((0 <= randomSample1 && randomSample1 < prob_jackpot + 1))
+		if((0 <= prizeSample && prizeSample < prob_jackpot + 1))
 		{
 			// The stored value is the hour of day of the last jackpot; only when the current hour
 			// differs from it by more than 5 is the 2% jackpot roll allowed, otherwise the result
@@ -65,7 +65,7 @@ public class Suitecase : MonoBehaviour
 				{
 					if(DateTime.Now.Hour - hour > 5)
 					{
-						if(randomSample2 <= 2)
+						if(jackpotSample <= 2)
 						{
 							PlayerPrefs.SetInt("4LCTZ7SIF7O8UMX", DateTime.Now.Hour);
 
@@ -85,7 +85,7 @@ public class Suitecase : MonoBehaviour
 				{
 					if(hour - DateTime.Now.Hour > 5)
 					{
-						if(randomSample2 <= 2)
+						if(jackpotSample <= 2)
 						{
 							PlayerPrefs.SetInt("4LCTZ7SIF7O8UMX", DateTime.Now.Hour);
 
@@ -109,7 +109,7 @@ public class Suitecase : MonoBehaviour
 			else
 			{
 				// With no jackpot yet recorded, the first jackpot has about a 1% chance.
-				if(randomSample2 <= 1)
+				if(jackpotSample <= 1)
 				{
 					PlayerPrefs.SetInt("4LCTZ7SIF7O8UMX", DateTime.Now.Hour);
 
@@ -122,12 +122,12 @@ public class Suitecase : MonoBehaviour
 			}
 		}
 
-		if((prob_jackpot + 1 <= randomSample1 && randomSample1 < prob_jackpot + 1 + prob_hp))
+		if((prob_jackpot + 1 <= prizeSample && prizeSample < prob_jackpot + 1 + prob_hp))
 		{
 			return PrizesID.HP;
 		}
 
-		if((prob_hp + 1 + prob_jackpot <= randomSample1 && randomSample1 < prob_hp + 1 + prob_shield + prob_jackpot))
+		if((prob_hp + 1 + prob_jackpot <= prizeSample && prizeSample < prob_hp + 1 + prob_shield + prob_jackpot))
 		{
 			return PrizesID.SHIELD;
 		}
@@ -136,7 +136,7 @@ public class Suitecase : MonoBehaviour
 		// Bands are laid out one after another from 0; with the defaults 10/30/10/50 they already
 		// cover 0..99, so the fallthrough below is reached only when the probabilities sum below
 		// 99.
-		if((prob_shield + prob_jackpot + prob_hp + 1<= randomSample1 && randomSample1 < prob_shield + 1 + prob_stars + prob_hp + prob_jackpot))
+		if((prob_shield + prob_jackpot + prob_hp + 1<= prizeSample && prizeSample < prob_shield + 1 + prob_stars + prob_hp + prob_jackpot))
 		{
 			return PrizesID.STARS;
 		}
@@ -147,9 +147,9 @@ public class Suitecase : MonoBehaviour
 		// STARS_BASIC.
 		if(modiferSample <= 1)
 		{
-			int secondSampleMogifer = UnityEngine.Random.Range(0, 100);
+			int secondModiferSample = UnityEngine.Random.Range(0, 100);
 
-			if(secondSampleMogifer <= 3)
+			if(secondModiferSample <= 3)
 			{
 				return PrizesID.MODIFER;
 			}
@@ -166,21 +166,21 @@ public class Suitecase : MonoBehaviour
 	private int GenerateAmount(PrizesID id)
 	{
 		// -1 is returned for any prize id with no branch here, MODIFER included.
-		int a = -1;
+		int amount = -1;
 
 		if(id == PrizesID.JACKPOT)
 		{
-			a = amount_jackpot;
+			amount = amount_jackpot;
 		}
 		else if(id == PrizesID.HP)
 		{
 			// Unity's integer Range excludes the max, so amount_hp itself is never returned, and 0
 			// or 1 yields 1.
-			a = UnityEngine.Random.Range(1, amount_hp);
+			amount = UnityEngine.Random.Range(1, amount_hp);
 		}
 		else if(id == PrizesID.SHIELD)
 		{
-			a = UnityEngine.Random.Range(1, amount_shield);
+			amount = UnityEngine.Random.Range(1, amount_shield);
 		}
 		else if(id == PrizesID.STARS)
 		{
@@ -192,7 +192,7 @@ public class Suitecase : MonoBehaviour
 
 				if(randomCoins <= 1)
 				{
-					a = UnityEngine.Random.Range(550, amount_stars);
+					amount = UnityEngine.Random.Range(550, amount_stars);
 				}
 
 				if(1 < randomCoins && randomCoins <= 3)
@@ -200,47 +200,47 @@ public class Suitecase : MonoBehaviour
 					// With the default 6000 the upper bounds go 6000, 3500, 2000, 1500, 1000, 700;
 					// lowering amount_stars below 5450 makes the last tier's max drop under its
 					// min of 150.
-					a = UnityEngine.Random.Range(450, amount_stars - 2500);
+					amount = UnityEngine.Random.Range(450, amount_stars - 2500);
 				}
 
 				if(3 < randomCoins && randomCoins <= 10)
 				{
-					a = UnityEngine.Random.Range(350, amount_stars - 4000);
+					amount = UnityEngine.Random.Range(350, amount_stars - 4000);
 				}
 
 				if(10 < randomCoins && randomCoins <= 20)
 				{
-					a = UnityEngine.Random.Range(250, amount_stars - 4500);
+					amount = UnityEngine.Random.Range(250, amount_stars - 4500);
 				}
 
 				if(20 < randomCoins && randomCoins <= 35)
 				{
-					a = UnityEngine.Random.Range(250, amount_stars - 5000);
+					amount = UnityEngine.Random.Range(250, amount_stars - 5000);
 				}
 
 				if(35 < randomCoins && randomCoins <= 55)
 				{
-					a = UnityEngine.Random.Range(150, amount_stars - 5300);
+					amount = UnityEngine.Random.Range(150, amount_stars - 5300);
 				}
 
 				if(55 < randomCoins && randomCoins <= 100)
 				{
-					a = UnityEngine.Random.Range(150, 500);
+					amount = UnityEngine.Random.Range(150, 500);
 				}
 			}
 			else
 			{
-				a = UnityEngine.Random.Range(amount_stars - 1500, amount_stars);
+				amount = UnityEngine.Random.Range(amount_stars - 1500, amount_stars);
 
 				PlayerPrefs.SetInt("suitecase", 0);
 			}
 		}
 		else if(id == PrizesID.STARS_BASIC)
 		{
-			a = UnityEngine.Random.Range(50, 550);
+			amount = UnityEngine.Random.Range(50, 550);
 		}
 
-		return a;
+		return amount;
 	}
 	#endregion
 
