@@ -13,8 +13,4 @@ public class CountButton:MonoBehaviour
     {
         this.text.text = text;
     }
-
-    public CountButton()
-    {
-    }
 }
